@@ -1,0 +1,27 @@
+using UnityEngine;
+using System.Collections;
+
+public class StartCounterController : MonoBehaviour
+{
+    public GameManager gameManagerInstance;
+    
+    MyRunController _myRunController;
+
+    IEnumerator Start()
+    {
+        while (_myRunController == null)
+        {
+            _myRunController = GameObject.FindGameObjectWithTag("Player").GetComponent<MyRunController>();
+            yield return new WaitForEndOfFrame();
+        }
+    }
+
+    public void OnAnimationComplete()
+    {
+        if (_myRunController != null)
+        {
+            _myRunController.grounded = true;
+            _myRunController.play = true;
+        }
+    }
+}
