@@ -3,7 +3,7 @@ using System.Collections;
 
 public class StartCounterController : MonoBehaviour
 {
-    public GameManager gameManagerInstance;
+    public MyGameManager gameManagerInstance;
     
     MyRunController _myRunController;
 

@@ -243,7 +243,7 @@ public  class SettingsManager
 			}
 
 		bool bIsUnlocked = 
-			(PlayerPrefs.GetInt(CharacterNoKeyOffset + CharacterNo.ToString() + "_" + ColorIndex.ToString(), 0) == 0)?
+			(PlayerPrefs.GetInt(CharacterNoKeyOffset + ((int)CharacterNo).ToString() + "_" + ((int)ColorIndex).ToString(), 0) == 0)?
 			false:true;
 		
 		return bIsUnlocked;
@@ -254,7 +254,7 @@ public  class SettingsManager
 		if ((int)CharacterNo > TotalCharacters || (int)CharacterNo < 1 || (int)ColorIndex > (TotalCharacterColors - 1) || (int)ColorIndex < 0)
 			return;
 		
-		PlayerPrefs.SetInt(CharacterNoKeyOffset + CharacterNo.ToString() + "_" + ColorIndex.ToString(), Unlocked?1:0);
+		PlayerPrefs.SetInt(CharacterNoKeyOffset + ((int)CharacterNo).ToString() + "_" + ((int)ColorIndex).ToString(), Unlocked?1:0);
 		PlayerPrefs.Save();
 	}
 
