@@ -57,7 +57,7 @@ namespace UnityEngine
 		public static float deltaTime;
 		public static float fixedDeltaTime = 0.02f;
 		public static float timeScale = 1f;
-		public static float time;
+		internal static float time;
 	}
 
 	public enum KeyCode { Escape, F, N, R, P, Space, RightArrow }

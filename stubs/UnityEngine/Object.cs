@@ -120,8 +120,6 @@ namespace UnityEngine
 
 		internal override bool Dead { get { return gameObject.Dead; } }
 
-		public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
-
 		public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
 
 		public T GetComponentInChildren<T>() { return gameObject.GetComponentInChildren<T>(); }
