@@ -98,6 +98,7 @@ public static class Program
 			if (c is Toggle) text.Append(((Toggle)c).isOn ? " on" : " off");
 			if (c is Image && ((Image)c).fillAmount != 1f) text.Append(" fill=" + ((Image)c).fillAmount.ToString(CultureInfo.InvariantCulture));
 			if (c is Image && ((Image)c).sprite) text.Append(" sprite=" + ((Image)c).sprite.name);
+			if (c is Image && ((Image)c).rectTransform.sizeDelta.x != 0f) text.Append(" width=" + ((Image)c).rectTransform.sizeDelta.x.ToString("0.#", CultureInfo.InvariantCulture));
 			if (c is SpriteRenderer && ((SpriteRenderer)c).sprite) text.Append(" sprite=" + ((SpriteRenderer)c).sprite.name);
 			if (c is Animator && ((Animator)c).state != null) text.Append(" state=" + ((Animator)c).state);
 			if (c is AudioSource && ((AudioSource)c).isPlaying) text.Append(" playing=" + ((AudioSource)c).clip.name);

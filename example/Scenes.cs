@@ -178,7 +178,9 @@ public static class Scenes
 		spawner.SpawnPoints[1].position = new Vector3(0f, 2f);
 		spawner.CloudData = new[] { new CloudSpawnData { CloudPrefab = Engine.Prefab("Cloud"), AnimSpeed = 3f } };
 		GameObject mascot = MakeObject("Mascot");
-		mascot.AddComponent<Animator>().State("Start").Parameter("trigger", AnimatorControllerParameterType.Int);
+		Animator mascotAnimator = mascot.AddComponent<Animator>().State("Start", 2f);
+		for (int i = 0; i < 3; i++)
+			mascotAnimator.State("Animation" + i, 1f, null, "Start").OnEnd("Start", "trigger", i, "Animation" + i);
 		mascot.AddComponent<RandomAnimationTrigger>().TotalTriggers = 3;
 		GameObject bird = MakeObject("Bird");
 		bird.AddComponent<Animator>().State("Start").State("Fly", 1f, null, "Start").On("trigger", "Fly", "Start");
@@ -289,6 +291,8 @@ public static class Scenes
 
 		GameObject torch = MakeObject("Torch");
 		torch.AddComponent<SpriteRenderer>();
-		torch.AddComponent<SpriteLoaderAndAnimator>().SpriteMappingData = new[] { new Sprite("Torch0"), new Sprite("Torch1"), new Sprite("Torch2") };
+		SpriteLoaderAndAnimator torchSprites = torch.AddComponent<SpriteLoaderAndAnimator>();
+		torchSprites.SpriteMappingData = new[] { new Sprite("Torch0"), new Sprite("Torch1"), new Sprite("Torch2") };
+		torch.AddComponent<Animator>().State("Burn", 0.6f, null, "Burn", t => torchSprites.CurrentSpriteIndex = (int)(t * 3));
 	}
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -198,11 +199,18 @@ public class LevelTests : GameTest
 	{
 		Load("Level1");
 		SpriteLoaderAndAnimator torch = GameObject.Find("Torch").GetComponent<SpriteLoaderAndAnimator>();
-		torch.CurrentSpriteIndex = 2f;
-		Engine.Frame();
-		Assert.Equal("Torch2", torch.GetComponent<SpriteRenderer>().sprite.name);
+		SpriteRenderer renderer = torch.GetComponent<SpriteRenderer>();
+		HashSet<string> shown = new HashSet<string>();
+		for (int i = 0; i < 60; i++)
+		{
+			Engine.Frame();
+			if (renderer.sprite)
+				shown.Add(renderer.sprite.name);
+		}
+		Assert.Equal(3, shown.Count);
+		Sprite before = renderer.sprite;
 		torch.CurrentSpriteIndex = 5f;
 		Engine.Frame();
-		Assert.Equal("Torch2", torch.GetComponent<SpriteRenderer>().sprite.name);
+		Assert.Same(before, renderer.sprite);
 	}
 }

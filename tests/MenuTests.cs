@@ -129,6 +129,9 @@ public class MenuTests : GameTest
 		Until(() => State("Bird") == "Fly", 2.1f);
 		Until(() => State("Bird") == "Start", 1.1f);
 
+		Until(() => State("Mascot") != "Start", 2.1f);
+		Assert.Matches("^Animation[0-2]$", State("Mascot"));
+		Until(() => State("Mascot") == "Start", 1.1f);
 		Animator mascot = GameObject.Find("Mascot").GetComponent<Animator>();
 		HashSet<int> drawn = new HashSet<int>();
 		for (int i = 0; i < 30; i++)
