@@ -24,6 +24,12 @@ public class LevelTests : GameTest
 		Until(() => Active("StartGameCounter"), 1f);
 		Assert.False(Player.play);
 		Until(() => Player.play, 3.1f);
+
+		// A counter already showing when the level starts waits for the player.
+		Engine.Load("Level1");
+		GameObject.Find("GameManager").GetComponent<MyGameManager>().StartGameCounter.SetActive(true);
+		Engine.Frame();
+		Until(() => Player.play, 3.1f);
 	}
 
 	[Fact]
@@ -40,6 +46,15 @@ public class LevelTests : GameTest
 		Program.Click("JumpButton");
 		Until(() => Player.transform.position.y > 1.2f, 0.5f);
 		Until(() => Player.grounded && Player.transform.position.y < 0.55f, 1.5f);
+
+		// Unlimited jumps: a press in the frame before one with no fixed step (one frame in six) still pushes once.
+		Player.limitJumps = false;
+		do { x = Player.transform.position.x; Engine.Frame(); } while (Player.transform.position.x != x);
+		for (int i = 0; i < 4; i++)
+			Engine.Frame();
+		Program.Click("JumpButton");
+		Until(() => Player.GetComponent<Rigidbody2D>().velocity.y > 0f, 0.1f);
+		Assert.True(Player.GetComponent<Rigidbody2D>().velocity.y < 10f);
 	}
 
 	[Fact]
@@ -52,6 +67,7 @@ public class LevelTests : GameTest
 		Assert.True(SettingsManager.IsLevelUnlocked(ELevelNames.Level2));
 		Program.Wait(0.6f);
 		Assert.Equal(0f, Time.timeScale);
+		Program.Key(KeyCode.Escape); // the share window is open: no quit window, play is not stopped
 
 		Program.Toggle("ShareOnFacebookToggle", false);
 		Program.Click("ContinueButton");
@@ -114,6 +130,8 @@ public class LevelTests : GameTest
 		CompleteLevel();
 		Assert.False(Player.gameOver);
 		Assert.Equal("Level Complete", Label("ShareMessage"));
+		Program.Wait(0.5f);
+		Assert.Equal(1, GameObject.Find("GameManager").GetComponent<AudioSource>().oneShotCount);
 		Program.Toggle("ShareOnFacebookToggle", false);
 		Program.Click("ContinueButton");
 		Assert.Equal("Level2", Application.loadedLevelName);
@@ -130,8 +148,11 @@ public class LevelTests : GameTest
 		Assert.Equal("MainScreen", Application.loadedLevelName);
 		Assert.True(Active("LevelSelectScreen"));
 
+		SettingsManager.EffectsOnOrOff = false;
 		StartLevel("Level2");
 		CompleteLevel(true);
+		Program.Wait(0.5f);
+		Assert.Equal(0, GameObject.Find("GameManager").GetComponent<AudioSource>().oneShotCount);
 		Program.Click("CloseButton");
 		Engine.Frame();
 		Assert.Equal("MainScreen", Application.loadedLevelName);

@@ -51,6 +51,7 @@ public class MyRunController : MonoBehaviour
 	private bool walkright;
 	private int jumpCounter;
 	private bool jump;
+	private bool jumpForceApplied;
 	private float defaultGravity;
 	private float defaultolliderCenter;
 	private float defaultColliderSize;
@@ -104,8 +105,9 @@ public class MyRunController : MonoBehaviour
 			mainCollider.size = new Vector2(mainCollider.size.x, defaultColliderSize);
 			mainCollider.offset = new Vector2((mainCollider.offset.x), defaultolliderCenter);
 		}
-		if(jump && jumpCounter < maxJumpCount && !gameOver && play)
+		if(jump && !jumpForceApplied && jumpCounter < maxJumpCount && !gameOver && play)
 		{
+			jumpForceApplied = true;
 			grounded = false;
 			moveSpeed = speed;
 		    if (jumpSFX && SettingsManager.EffectsOnOrOff) _audioSourceInst.PlayOneShot(jumpSFX);
@@ -302,6 +304,7 @@ public class MyRunController : MonoBehaviour
             if(jumpCounter < maxJumpCount)
             {
                 jump = true;
+                jumpForceApplied = false;
             } 
             yield return new WaitForFixedUpdate();
             jump = false;

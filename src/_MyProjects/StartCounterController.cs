@@ -11,7 +11,8 @@ public class StartCounterController : MonoBehaviour
     {
         while (_myRunController == null)
         {
-            _myRunController = GameObject.FindGameObjectWithTag("Player").GetComponent<MyRunController>();
+            GameObject player = GameObject.FindGameObjectWithTag("Player");
+            if (player != null) _myRunController = player.GetComponent<MyRunController>();
             yield return new WaitForEndOfFrame();
         }
     }

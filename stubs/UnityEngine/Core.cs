@@ -212,7 +212,10 @@ namespace UnityEngine
 
 		public void Stop() { playing = false; }
 
-		public void PlayOneShot(AudioClip clip) { }
+		/// <summary>How many one-shot clips it has played (there is no sound device).</summary>
+		public int oneShotCount;
+
+		public void PlayOneShot(AudioClip clip) { oneShotCount++; }
 	}
 
 	public class SpriteRenderer : Component

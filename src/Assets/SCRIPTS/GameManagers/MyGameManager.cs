@@ -206,19 +206,18 @@ public class MyGameManager : MonoBehaviour
             if (!ShareWindow.GetComponent<ShareWindowController>().IsOpened)
             {
                 ((QuitWindowController)QuitWindow.GetComponent(typeof(QuitWindowController))).ShowWithMessage("ARE YOU SURE YOU WANT TO GO TO MAIN MENU", OnQuitWindowClose);
+                PauseGame();
             }
-            
-            PauseGame();
         }
     }
     void FixedUpdate()
     {
-        if (Player.transform.position.x >= GameEndPoint.position.x)
+        if (Player.transform.position.x >= GameEndPoint.position.x && !playerControls.levelcomplete)
         {
             playerControls.levelcomplete = true;
 
             SaveCurrentCollectedCollectables();
-            _audioSourceInst.PlayOneShot(LevelClear);
+            PlaySound(LevelClear);
         }
 
         if (!IsLevelCompleteOrFailShowing)
