@@ -53,7 +53,7 @@ public class MyRunController : MonoBehaviour
 	private bool jump;
 	private bool jumpForceApplied;
 	private float defaultGravity;
-	private float defaultolliderCenter;
+	private float defaultColliderCenter;
 	private float defaultColliderSize;
 	private float hitCount = 0f;
 	private AudioSource _audioSourceInst;
@@ -92,7 +92,7 @@ public class MyRunController : MonoBehaviour
 		thisRigidbody.gravityScale = gravity;
 		defaultGravity = gravity;
 		mainCollider = GetComponent<BoxCollider2D>();
-		defaultolliderCenter = mainCollider.offset.y;
+		defaultColliderCenter = mainCollider.offset.y;
 		defaultColliderSize = mainCollider.size.y;
 	}
 	
@@ -103,7 +103,7 @@ public class MyRunController : MonoBehaviour
 		if(jump)
 		{
 			mainCollider.size = new Vector2(mainCollider.size.x, defaultColliderSize);
-			mainCollider.offset = new Vector2((mainCollider.offset.x), defaultolliderCenter);
+			mainCollider.offset = new Vector2((mainCollider.offset.x), defaultColliderCenter);
 		}
 		if(jump && !jumpForceApplied && jumpCounter < maxJumpCount && !gameOver && play)
 		{
@@ -126,7 +126,7 @@ public class MyRunController : MonoBehaviour
 				velocity = new Vector2(moveSpeed, thisRigidbody.velocity.y);
 				thisRigidbody.gravityScale = defaultGravity;
 				mainCollider.size = new Vector2(mainCollider.size.x, defaultColliderSize);
-				mainCollider.offset = new Vector2((mainCollider.offset.x), defaultolliderCenter);
+				mainCollider.offset = new Vector2((mainCollider.offset.x), defaultColliderCenter);
 				moveSpeed = speed; // this value was needed to make the parallax speed always equal and also to make the player movement speed up 
 			} 
 			else

@@ -96,7 +96,7 @@ public class CharacterSelectionHandler : MonoBehaviour {
 
 	public void OnShirtColorBtnClick(int ColorIndex)
 	{
-		//If the triggeror is on ()
+		//If the toggle is on
 		if (ColorSelectionToggles[ColorIndex].isOn)
 		{
 			_animator.SetInteger("color",ColorIndex);
@@ -111,12 +111,12 @@ public class CharacterSelectionHandler : MonoBehaviour {
 		if (!SettingsManager.IsCharacterUnlocked(_currentCharacter, _currentColorIndex))
 		{
 			_purchasingSystemInst.PurchaseCharacterColor(_currentCharacter, _currentColorIndex,
-				new PurchasingSystem.OnCharacterPurchaseSuccessfull(OnPurchaseSucceded),
+				new PurchasingSystem.OnCharacterPurchaseSuccessfull(OnPurchaseSucceeded),
 				new PurchasingSystem.OnPurchaseUnSuccessfull(OnPurchaseFailed));
 		}
 	}
 
-	void OnPurchaseSucceded(ECharacter CharacterNo, ECharacterShirt CharacterColorIndex)
+	void OnPurchaseSucceeded(ECharacter CharacterNo, ECharacterShirt CharacterColorIndex)
 	{
 		if (_purchasingSystemInst.TestPuchasing)
 			SettingsManager.SetCharacterUnlocked(_currentCharacter, _currentColorIndex, true);
@@ -139,12 +139,12 @@ public class CharacterSelectionHandler : MonoBehaviour {
 		SettingsManager.LastSelectedColor = _currentColorIndex;
 		CurrentSelectedCharacterPrefabName = 
 			SettingsManager.GetCharacterPrefabName(_currentCharacter, _currentColorIndex);
-		UpdatebuyButton();
+		UpdateBuyButton();
 		UpdateToggleBtn();
 	}
 
 
-	void UpdatebuyButton()
+	void UpdateBuyButton()
 	{
 		if (_currentColorIndex == ECharacterShirt.StripeBlue)
 		{

@@ -33,7 +33,7 @@ public  class SettingsManager
 	private const string CharacterNoKeyOffset = "Char";
 	private const string PowerUpKeyOffset = "power";
 	private const string LevelLockKeyOffset = "lock";
-	private const string LevelPikcupsKeyOffset = "pickups";
+	private const string LevelPickupsKeyOffset = "pickups";
 	
 	
 	private const int NoOfCollectablesForLevel1Clear = 50;
@@ -321,14 +321,14 @@ public  class SettingsManager
 	
 	public static void SetLevelPickUpsAmount(ELevelNames LevelName, int AmountOfPickups)
 	{
-		string key = LevelPikcupsKeyOffset + LevelName.ToString();
+		string key = LevelPickupsKeyOffset + LevelName.ToString();
 		PlayerPrefs.SetInt(key, AmountOfPickups );
 		PlayerPrefs.Save();
 	}
 	
 	public static int GetLevelPickUpsAmount(ELevelNames LevelName)
 	{
-		string key = LevelPikcupsKeyOffset + LevelName.ToString();
+		string key = LevelPickupsKeyOffset + LevelName.ToString();
 		return PlayerPrefs.GetInt(key,0);
 	}
 
@@ -373,14 +373,14 @@ public  class SettingsManager
 
 	public static string LevelCompletePicURL(ELevelNames LevelName)
 	{
-		string ItchPageURL = "http://images.gamestudio.example/worldofadventure/fbimages/lvlcomplete/";
+		string ImageFolderURL = "http://images.gamestudio.example/worldofadventure/fbimages/lvlcomplete/";
 		switch (LevelName) {
 			
-			case ELevelNames.Level1 :return ItchPageURL + "lvl1complete.png";
-			case ELevelNames.Level2 :return ItchPageURL +"lvl2complete.png";
-			case ELevelNames.Level3 : return ItchPageURL +"lvl3complete.png";
-			case ELevelNames.Level4 : return ItchPageURL +"lvl4complete.png";
-			case ELevelNames.Level5 : return ItchPageURL +"lvl5complete.png";
+			case ELevelNames.Level1 :return ImageFolderURL + "lvl1complete.png";
+			case ELevelNames.Level2 :return ImageFolderURL +"lvl2complete.png";
+			case ELevelNames.Level3 : return ImageFolderURL +"lvl3complete.png";
+			case ELevelNames.Level4 : return ImageFolderURL +"lvl4complete.png";
+			case ELevelNames.Level5 : return ImageFolderURL +"lvl5complete.png";
 			
 			default : break;
 			
@@ -393,13 +393,13 @@ public  class SettingsManager
 
 	public static string LevelUnlockPicURL(ELevelNames LevelName)
 	{
-		string ItchPageURL = "http://images.gamestudio.example/worldofadventure/fbimages/lvlunlock/";
+		string ImageFolderURL = "http://images.gamestudio.example/worldofadventure/fbimages/lvlunlock/";
 		switch (LevelName) {
 			
-			case ELevelNames.Level2 :return ItchPageURL +"lvl2unlock.png";
-			case ELevelNames.Level3 : return  ItchPageURL +"lvl3unlock.png";
-			case ELevelNames.Level4 : return  ItchPageURL +"lvl4unlock.png";
-			case ELevelNames.Level5 : return ItchPageURL + "lvl5unlock.png";
+			case ELevelNames.Level2 :return ImageFolderURL +"lvl2unlock.png";
+			case ELevelNames.Level3 : return  ImageFolderURL +"lvl3unlock.png";
+			case ELevelNames.Level4 : return  ImageFolderURL +"lvl4unlock.png";
+			case ELevelNames.Level5 : return ImageFolderURL + "lvl5unlock.png";
 			
 			default : break;
 			

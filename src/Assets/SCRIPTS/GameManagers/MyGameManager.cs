@@ -77,7 +77,7 @@ public class MyGameManager : MonoBehaviour
 
     private float score;
 
-    private int wholeCointsCount;
+    private int wholeCoinsCount;
 
     private int _startingEnergyBarWidth;
     private int _startingEnergyBarX;
