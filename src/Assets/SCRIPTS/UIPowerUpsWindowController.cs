@@ -74,7 +74,7 @@ public class UIPowerUpsWindowController : MonoBehaviour
 		
 		if(_currentSelectedPowerUp < (EPowerUpsIndex)(PowerUpsEnumElementCount - 1))
 		{
-			_currentSelectedPowerUp = (EPowerUpsIndex)(_currentSelectedPowerUp + 1);
+			_currentSelectedPowerUp = _currentSelectedPowerUp + 1;
 		}
 		else 
 		{
@@ -90,7 +90,7 @@ public class UIPowerUpsWindowController : MonoBehaviour
 		
 		if(_currentSelectedPowerUp > 0)
 		{
-			_currentSelectedPowerUp = (EPowerUpsIndex)(_currentSelectedPowerUp - 1);
+			_currentSelectedPowerUp = _currentSelectedPowerUp - 1;
 		}
 		else 
 		{

@@ -149,7 +149,7 @@ public class MyGameManager : MonoBehaviour
 
         if (playerControls.tapToStart)
         {
-            ((UIInstructionWindowController)InstructionWindow.GetComponent(typeof(UIInstructionWindowController))).ShowWindow(OnInstructionWindowClose);
+            InstructionWindow.GetComponent<UIInstructionWindowController>().ShowWindow(OnInstructionWindowClose);
         }
 
         ResetCurrentCollectedCoins();
@@ -205,7 +205,7 @@ public class MyGameManager : MonoBehaviour
         {
             if (!ShareWindow.GetComponent<ShareWindowController>().IsOpened)
             {
-                ((QuitWindowController)QuitWindow.GetComponent(typeof(QuitWindowController))).ShowWithMessage("ARE YOU SURE YOU WANT TO GO TO MAIN MENU", OnQuitWindowClose);
+                QuitWindow.GetComponent<QuitWindowController>().ShowWithMessage("ARE YOU SURE YOU WANT TO GO TO MAIN MENU", OnQuitWindowClose);
                 PauseGame();
             }
         }
@@ -285,7 +285,7 @@ public class MyGameManager : MonoBehaviour
             }
             else
             {
-                ((PurchasePowerupWinController)PowerupPurchaseAlertWindow.GetComponent(typeof(PurchasePowerupWinController))).ShowWithMessage("You have to purchase this power up from shop, would you like to go to shop to purchase powerup ?", OnPowerUpPurchaseAlertClose);
+                PowerupPurchaseAlertWindow.GetComponent<PurchasePowerupWinController>().ShowWithMessage("You have to purchase this power up from shop, would you like to go to shop to purchase powerup ?", OnPowerUpPurchaseAlertClose);
             }
         }
     }
@@ -376,6 +376,6 @@ public class MyGameManager : MonoBehaviour
 
     private void OnPowerUpTimerTick(int PowerUpIndex, int CurrentTimeInPercentage, int TotalTime)
     {
-        GameUI.NoOfPowerUpAvailable[PowerUpIndex].GetComponent<Image>().fillAmount = (float)CurrentTimeInPercentage / (float)TotalTime;
+        GameUI.NoOfPowerUpAvailable[PowerUpIndex].GetComponent<Image>().fillAmount = (float)CurrentTimeInPercentage / TotalTime;
     }
 }
