@@ -87,7 +87,7 @@ public class MyRunController : MonoBehaviour
 			play = false;
 		}
 		speed = minSpeed;  // reStart the speed to the minSpeed
-		this.gameObject.tag = "Player";
+		this.gameObject.tag = Tags.PlayerTag;
 		thisRigidbody = GetComponent<Rigidbody2D>();
 		thisRigidbody.gravityScale = gravity;
 		defaultGravity = gravity;
@@ -197,7 +197,7 @@ public class MyRunController : MonoBehaviour
 	void OnCollisionEnter2D(Collision2D col)
 	{
 		jumpCounter = 0;
-		if(col.gameObject.CompareTag("Obstacle") && !gameOver)
+		if(col.gameObject.CompareTag(Tags.ObstacleTag) && !gameOver)
 		{
             if (_isPowerUpEnabled && _enabledPowerUp.GetValueOrDefault() == (EPowerUpsIndex.Shield) && _enabledPowerUp.HasValue)
             {

@@ -11,7 +11,7 @@ public class StartCounterController : MonoBehaviour
     {
         while (_myRunController == null)
         {
-            GameObject player = GameObject.FindGameObjectWithTag("Player");
+            GameObject player = GameObject.FindGameObjectWithTag(Tags.PlayerTag);
             if (player != null) _myRunController = player.GetComponent<MyRunController>();
             yield return new WaitForEndOfFrame();
         }

@@ -44,7 +44,7 @@ public class ShareWindowController : MonoBehaviour
 	void Start ()
 	{
 		_animatorInst = GetComponent<Animator> ();
-		_gameManagerInst = GameObject.FindGameObjectWithTag ("GameController").GetComponent<MyGameManager> ();
+		_gameManagerInst = GameObject.FindGameObjectWithTag (Tags.GameControllerTag).GetComponent<MyGameManager> ();
 
 
 		FacebookController.LogInSuccessfull+= FacebookController_LogInSuccessfull;

@@ -104,7 +104,7 @@ public class MyGameManager : MonoBehaviour
     // MonoBehaviour methods
     void Awake()
     {
-        gameObject.tag = "GameController";
+        gameObject.tag = Tags.GameControllerTag;
 
         _startingEnergyBarWidth = (int)GameUI.EnergyBarTop.rectTransform.sizeDelta.x;
         _startingEnergyBarX = (int)GameUI.EnergyBarTop.rectTransform.anchoredPosition.x;
